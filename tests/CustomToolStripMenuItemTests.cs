@@ -91,6 +91,20 @@ namespace FarsiLibrary.Tests
                         Color.FromArgb(102, 49, 0), ButtonBorderStyle.Outset);
                 }
                 AssertColor(expected.GetPixel(dropDown.Width / 2, 1), PixelAt(dropDown, dropDown.Width / 2, 1));
+
+                // A partial repaint, as hovering over an item gives, keeps the border on the
+                // dropdown's edge, so the repainted area's top edge shows none of it.
+                Rectangle part = new Rectangle(10, dropDown.Height / 2 - 4, 20, 8);
+                dropDown.Invalidate(part);
+                dropDown.Update();
+                using (Bitmap screen = new Bitmap(1, 1))
+                {
+                    using (Graphics graphics = Graphics.FromImage(screen))
+                    {
+                        graphics.CopyFromScreen(dropDown.PointToScreen(new Point(part.X + 10, part.Y + 1)), Point.Empty, screen.Size);
+                    }
+                    Assert.NotEqual(expected.GetPixel(dropDown.Width / 2, 1).ToArgb(), screen.GetPixel(0, 0).ToArgb());
+                }
             }
 
             parent.HideDropDown();

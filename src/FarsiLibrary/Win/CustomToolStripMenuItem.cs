@@ -192,7 +192,7 @@ namespace FarsiLibrary.Win {
         void DropDown_Paint(object sender, PaintEventArgs e) {
             // Uses a fixed colour equal to the default normal colour, so changing NormalColor does
             // not change it.
-            ControlPaint.DrawBorder(e.Graphics, e.ClipRectangle, Color.FromArgb(102, 49, 0),
+            ControlPaint.DrawBorder(e.Graphics, ((Control)sender).ClientRectangle, Color.FromArgb(102, 49, 0),
             ButtonBorderStyle.Outset);
         }
 
