@@ -83,7 +83,10 @@ namespace ToolStripOverflow
 				// for the fill and the symbol.
 				System.Drawing.Rectangle drawRect = this.m_ButtonBounds;
 
-				graphics.FillRectangle(new System.Drawing.SolidBrush(backColor), this.m_ButtonBounds);
+				using (System.Drawing.SolidBrush backBrush = new System.Drawing.SolidBrush(backColor))
+				{
+					graphics.FillRectangle(backBrush, this.m_ButtonBounds);
+				}
 
 				// DrawRectangle draws its outline one pixel past Width and Height, so shrinking by
 				// one keeps the border inside the bounds. A 16x16 button gets a 15x15 outline

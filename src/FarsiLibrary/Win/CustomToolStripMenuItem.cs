@@ -99,7 +99,9 @@ namespace FarsiLibrary.Win {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(TempColor), bounds);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                    e.Graphics.FillRectangle(brush, bounds);
+                }
                 if (this.HasDropDownItems && (object)this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     // Moves X left by half the unused width. For example, with Width 80 and
@@ -118,14 +120,20 @@ namespace FarsiLibrary.Win {
                     pnts[2] = new Point(15, e.ClipRectangle.Height - 3);
                     e.Graphics.FillPolygon(Brushes.Black, pnts);
                 }
-                e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, new StringFormat( StringFormatFlags.DirectionRightToLeft));
+                using (StringFormat format = new StringFormat(StringFormatFlags.DirectionRightToLeft)) {
+                    e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
+                }
             }else if (!this.HasDropDownItems) {
                 Color TempColor = this.NormalColor;
                 bounds = e.ClipRectangle;
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(TempColor), bounds);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                    e.Graphics.FillRectangle(brush, bounds);
+                }
                 bounds.X -= nItemTextXOffset;
                 bounds.Y += nItemTextYOffset;
-                e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, new StringFormat(StringFormatFlags.DirectionRightToLeft));
+                using (StringFormat format = new StringFormat(StringFormatFlags.DirectionRightToLeft)) {
+                    e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
+                }
             }else if (this.DropDownIsOpened) {
                 Color TempColor = this.MouseMoveColor;
                 bounds = e.ClipRectangle;
@@ -133,7 +141,9 @@ namespace FarsiLibrary.Win {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(TempColor), bounds);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                    e.Graphics.FillRectangle(brush, bounds);
+                }
                 if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     bounds.X = (bounds.X - (int)((this.Width - e.Graphics.MeasureString(this.Text, this.Font).Width) / 2f));
@@ -148,7 +158,9 @@ namespace FarsiLibrary.Win {
                     pnts[2] = new Point(15, e.ClipRectangle.Height - 3);
                     e.Graphics.FillPolygon(Brushes.Black, pnts);
                 }
-                e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, new StringFormat(StringFormatFlags.DirectionRightToLeft));
+                using (StringFormat format = new StringFormat(StringFormatFlags.DirectionRightToLeft)) {
+                    e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
+                }
             }else {
                 Color TempColor = this.NormalColor;
                 bounds = e.ClipRectangle;
@@ -156,7 +168,9 @@ namespace FarsiLibrary.Win {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(TempColor), bounds);
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                    e.Graphics.FillRectangle(brush, bounds);
+                }
                 if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     bounds.X = (bounds.X - (int)((this.Width - e.Graphics.MeasureString(this.Text, this.Font).Width) / 2f));
@@ -171,7 +185,9 @@ namespace FarsiLibrary.Win {
                     pnts[2] = new Point(15, e.ClipRectangle.Height - 3);
                     e.Graphics.FillPolygon(Brushes.Black, pnts);
                 }
-                e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, new StringFormat(StringFormatFlags.DirectionRightToLeft));
+                using (StringFormat format = new StringFormat(StringFormatFlags.DirectionRightToLeft)) {
+                    e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
+                }
             }
         }
 
