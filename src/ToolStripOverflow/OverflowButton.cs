@@ -19,7 +19,7 @@ namespace ToolStripOverflow
 		/// <summary>
 		/// A value indicating whether the button is selected.
 		/// </summary>
-		private bool                     m_ButtonEnabled     = false;
+		private bool                     m_ButtonSelected    = false;
   
 		/// <summary>
 		/// The renderer to use to render the button.
@@ -34,8 +34,8 @@ namespace ToolStripOverflow
 		/// </summary>
 		public bool Selected
 		{
-			get { return this.m_ButtonEnabled;  }
-			set { this.m_ButtonEnabled = value; }
+			get { return this.m_ButtonSelected;  }
+			set { this.m_ButtonSelected = value; }
 		}
 		#endregion
   
@@ -74,7 +74,7 @@ namespace ToolStripOverflow
 			System.Drawing.Color backColor;
 	  
 			// When not selected, only the symbol is drawn over the existing background.
-			if (this.m_ButtonEnabled == true)
+			if (this.m_ButtonSelected == true)
 			{
 				// Compute the color.
 				backColor = ((ToolStripProfessionalRenderer)this.m_ToolStripRenderer).ColorTable.ButtonSelectedHighlight;
