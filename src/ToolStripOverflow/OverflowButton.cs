@@ -24,7 +24,7 @@ namespace ToolStripOverflow
 		/// <summary>
 		/// The renderer to use to render the button.
 		/// </summary>
-		private object                   m_ToolStripRenderer = null;
+		private ToolStripProfessionalRenderer m_ToolStripRenderer = null;
   
 		#endregion
 
@@ -57,8 +57,6 @@ namespace ToolStripOverflow
 		/// <param name="renderer">The renderer whose colors are used to paint the button.</param>
 		internal OverflowButton(ToolStripProfessionalRenderer renderer)
 		{	
-			// DrawButton casts this back to ToolStripProfessionalRenderer, which only holds
-			// because it is set here.
 			this.m_ToolStripRenderer = renderer;
 		}
 		#endregion
@@ -77,7 +75,7 @@ namespace ToolStripOverflow
 			if (this.m_ButtonSelected == true)
 			{
 				// Compute the color.
-				backColor = ((ToolStripProfessionalRenderer)this.m_ToolStripRenderer).ColorTable.ButtonSelectedHighlight;
+				backColor = this.m_ToolStripRenderer.ColorTable.ButtonSelectedHighlight;
 
 				// Rectangle is a struct, so shrinking this copy leaves m_ButtonBounds untouched
 				// for the fill and the symbol.
