@@ -92,17 +92,16 @@ namespace FarsiLibrary.Win {
 
             Rectangle bounds = e.ClipRectangle;
             if (this.Selected) {
-                Color TempColor = this.MouseMoveColor;
                 // The type check is an exact match, so a class derived from MenuStrip counts as a
                 // dropdown parent.
-                if (this.HasDropDownItems && (object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.HasDropDownItems && this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.MouseMoveColor)) {
                     e.Graphics.FillRectangle(brush, bounds);
                 }
-                if (this.HasDropDownItems && (object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.HasDropDownItems && this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     // Moves X left by half the unused width. For example, with Width 80 and
                     // measured text width 40, X moves left by 20.
@@ -113,7 +112,7 @@ namespace FarsiLibrary.Win {
                 }
                 // Draws a triangle pointing left, with its tip at x 8 and its base at x 15. For a
                 // clip height of 22, the points are (8,11), (15,3) and (15,19).
-                if (this.HasDropDownItems && (object)this.Parent.GetType() != typeof(MenuStrip)) {
+                if (this.HasDropDownItems && this.Parent.GetType() != typeof(MenuStrip)) {
                     Point[] pnts = new Point[3];
                     pnts[0] = new Point(8, e.ClipRectangle.Height / 2);
                     pnts[1] = new Point(15, 3);
@@ -124,9 +123,8 @@ namespace FarsiLibrary.Win {
                     e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
                 }
             }else if (!this.HasDropDownItems) {
-                Color TempColor = this.NormalColor;
                 bounds = e.ClipRectangle;
-                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.NormalColor)) {
                     e.Graphics.FillRectangle(brush, bounds);
                 }
                 bounds.X -= nItemTextXOffset;
@@ -135,23 +133,22 @@ namespace FarsiLibrary.Win {
                     e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
                 }
             }else if (this.DropDownIsOpened) {
-                Color TempColor = this.MouseMoveColor;
                 bounds = e.ClipRectangle;
-                if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.MouseMoveColor)) {
                     e.Graphics.FillRectangle(brush, bounds);
                 }
-                if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     bounds.X = (bounds.X - (int)((this.Width - e.Graphics.MeasureString(this.Text, this.Font).Width) / 2f));
                 } else {
                     bounds.X -= nItemTextXOffset;
                     bounds.Y += nItemTextYOffset;
                 }
-                if (this.HasDropDownItems && (object)this.Parent.GetType() != typeof(MenuStrip)) {
+                if (this.HasDropDownItems && this.Parent.GetType() != typeof(MenuStrip)) {
                     Point[] pnts = new Point[3];
                     pnts[0] = new Point(8, e.ClipRectangle.Height / 2);
                     pnts[1] = new Point(15, 3);
@@ -162,23 +159,22 @@ namespace FarsiLibrary.Win {
                     e.Graphics.DrawString(this.Text, this.Font, Brushes.White, bounds, format);
                 }
             }else {
-                Color TempColor = this.NormalColor;
                 bounds = e.ClipRectangle;
-                if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Height += nMainItemHieghtOffset;
                     bounds.Y -= nMainItemYOffset;
                 }
-                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(TempColor)) {
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.NormalColor)) {
                     e.Graphics.FillRectangle(brush, bounds);
                 }
-                if ((object)this.Parent.GetType() == typeof(MenuStrip)) {
+                if (this.Parent.GetType() == typeof(MenuStrip)) {
                     bounds.Y += nMainItemTextYOffset;
                     bounds.X = (bounds.X - (int)((this.Width - e.Graphics.MeasureString(this.Text, this.Font).Width) / 2f));
                 } else {
                     bounds.X -= nItemTextXOffset;
                     bounds.Y += nItemTextYOffset;
                 }
-                if (this.HasDropDownItems && (object)this.Parent.GetType() != typeof(MenuStrip)) {
+                if (this.HasDropDownItems && this.Parent.GetType() != typeof(MenuStrip)) {
                     Point[] pnts = new Point[3];
                     pnts[0] = new Point(8, e.ClipRectangle.Height / 2);
                     pnts[1] = new Point(15, 3);
